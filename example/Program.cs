@@ -8,18 +8,12 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-using CodeStage.AntiCheat.ObscuredTypes;
-
 string scene = "Main";
 var commands = new List<string>();
 foreach (string arg in args)
 {
-    string[] pair = arg.Split('=', 2);
-    if (pair.Length == 1) commands.Add(arg);
-    else if (pair[0] == "Market") Data_Manager_Cntr.Market = pair[1];
-    else if (pair[0] == "Free") Data_Manager_Cntr.Free = pair[1];
-    else if (pair[0] == "Scene") scene = pair[1];
-    else ObscuredPrefs.SetString(pair[0], pair[1]);
+    if (arg.StartsWith("Scene=")) scene = arg.Substring(6);
+    else if (!Scenes.Set(arg)) commands.Add(arg);
 }
 
 Scenes.Open(scene);

@@ -10,6 +10,8 @@ using UnityEngine.Rendering;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
+using CodeStage.AntiCheat.ObscuredTypes;
+
 public static class Scenes
 {
     const string Shop = "CanvasShop/Shop/Scroll_View/Viewport/Content/";
@@ -86,6 +88,17 @@ public static class Scenes
             else parent.gameObject.AddComponent(Types.First(t => t.Name == word));
         }
         return parent.gameObject;
+    }
+
+    /// <summary>Sets a KEY=VALUE argument: Market and Free on Data_Manager_Cntr, any other key as a pref; false for a command.</summary>
+    public static bool Set(string argument)
+    {
+        string[] pair = argument.Split('=', 2);
+        if (pair.Length == 1) return false;
+        if (pair[0] == "Market") Data_Manager_Cntr.Market = pair[1];
+        else if (pair[0] == "Free") Data_Manager_Cntr.Free = pair[1];
+        else ObscuredPrefs.SetString(pair[0], pair[1]);
+        return true;
     }
 
     /// <summary>Loads the scene and runs the clock until nothing is pending.</summary>
