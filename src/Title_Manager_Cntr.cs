@@ -6,8 +6,6 @@ using DG.Tweening;
 
 using CodeStage.AntiCheat.Detectors;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Vector2 = UnityEngine.Vector2;
-using Vector3 = UnityEngine.Vector3;
 
 public class Title_Manager_Cntr : MonoBehaviour
 {
@@ -41,10 +39,10 @@ public class Title_Manager_Cntr : MonoBehaviour
         Team = GameObject.Find("Team");
         PositionPoint = GameObject.Find("PositionPoint");
         
-        UnityEngine.Application.targetFrameRate = 60;
-        UnityEngine.Screen.sleepTimeout = -1;
-        UnityEngine.Input.multiTouchEnabled = false;
-        UnityEngine.Application.runInBackground = true;
+        Application.targetFrameRate = 60;
+        Screen.sleepTimeout = -1;
+        Input.multiTouchEnabled = false;
+        Application.runInBackground = true;
 
         //If the app sandbox is broken, quit
         if (Application.sandboxType == ApplicationSandboxType.SandboxBroken)
