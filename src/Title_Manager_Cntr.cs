@@ -40,7 +40,7 @@ public class Title_Manager_Cntr : MonoBehaviour
         PositionPoint = GameObject.Find("PositionPoint");
         
         Application.targetFrameRate = 60;
-        Screen.sleepTimeout = -1;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Input.multiTouchEnabled = false;
         Application.runInBackground = true;
 

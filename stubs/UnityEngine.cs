@@ -266,6 +266,7 @@ namespace UnityEngine
     }
 
     public static class Screen { public static int sleepTimeout; }
+    public static class SleepTimeout { public const int NeverSleep = -1; }
     public static class Input { public static bool multiTouchEnabled; }
 
     public struct Color
