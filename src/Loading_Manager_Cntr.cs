@@ -28,7 +28,7 @@ public class Loading_Manager_Cntr : MonoBehaviour
     private void Awake()
     {
         CanvasMain = GameObject.Find("CanvasMain");
-        Lang_Manager = GameObject.Find("Lang_Manager").gameObject;
+        Lang_Manager = GameObject.Find("Lang_Manager");
 
         LC = Lang_Manager.GetComponent<Lang_Manager_Cntr>();
     }
