@@ -58,7 +58,7 @@ public class Loading_Manager_Cntr : MonoBehaviour
     public void GetTip()
     {
         // The integer upper bound is exclusive, so the index falls in 0 to 26.
-        CanvasMain.transform.Find("Txt_Tip").GetComponent<Text>().text = TipList[Random.RandomRange(0, TipList.Length)];
+        CanvasMain.transform.Find("Txt_Tip").GetComponent<Text>().text = TipList[Random.Range(0, TipList.Length)];
     }
 
     public void GetLodingImage()

@@ -245,7 +245,6 @@ namespace UnityEngine
     {
         static readonly System.Random random = new System.Random();
         public static int Range(int min, int max) => random.Next(min, max);
-        public static int RandomRange(int min, int max) => Range(min, max);
     }
 
     public static class Mathf
